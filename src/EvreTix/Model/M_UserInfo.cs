@@ -1,0 +1,7 @@
+namespace EvreTix.Model
+{
+    public class M_UserInfo
+    {
+        public string UserName { get; set; }
+    }
+}
