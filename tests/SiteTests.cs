@@ -61,6 +61,9 @@ namespace EvreTix.Tests
             Assert.Contains("<td id=\"tdNumber\">6222000011112222</td>", b.Html);
             b.Get("/manage/playgame/BankInfo.aspx?id=8");
             Assert.Contains("<td id=\"tdBank\"></td>", b.Html);
+            Db.Scalar("insert into UserBank values (9, '<b>工商银行</b>', '张三', '6222')");
+            b.Get("/manage/playgame/BankInfo.aspx?id=9");
+            Assert.Contains("<td id=\"tdBank\">&lt;b&gt;工商银行&lt;/b&gt;</td>", b.Html);
         }
 
         [Fact]
@@ -126,6 +129,10 @@ namespace EvreTix.Tests
             Assert.Contains("<td>张三</td><td>0.00</td><td>50.00</td><td>50.00</td><td>0.00</td>", b.Html);
             b.PostBack(target);
             Assert.Equal(1L, Db.Scalar("select count(*) from GM_Balance"));
+            Db.Scalar("update GM_PayToGM set almoney=50, nonemoney=0");
+            Db.Order(1, "A3", 20, 1, 0, "localtimestamp - interval '2 day'");
+            b.PostBack(target);
+            Assert.Contains("已支付金额:50未支付金额:20", (string)Db.Scalar("select BalRemark from GM_Balance where BalMoney=20"));
         }
 
         [Fact]
@@ -169,6 +176,8 @@ namespace EvreTix.Tests
             b.PostBack(null, "paymentNum", "N2", "search", "搜索");
             Assert.Equal(1, Rows(b.Html));
             Assert.Contains("<td>N2</td>", b.Html);
+            b.PostBack(null, "paymentNum", "N9", "search", "搜索");
+            Assert.Equal(0, Rows(b.Html));
             b.Html = page;
             b.PostBack(null, "cardNum", "b2", "search", "搜索");
             Assert.Equal(1, Rows(b.Html));
@@ -180,8 +189,7 @@ namespace EvreTix.Tests
             b.Html = page;
             b.PostBack(null, "startDate", "2026-03-01", "endDate", "2026-02-01", "paymentNum", "N1", "search", "搜索");
             Assert.Contains("alert('开始时间大于结束时间", b.Html);
-            Assert.Equal(1, Rows(b.Html));
-            Assert.Contains("<td>N1</td>", b.Html);
+            Assert.Equal(3, Rows(b.Html));
         }
     }
 }

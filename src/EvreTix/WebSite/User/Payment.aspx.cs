@@ -97,6 +97,7 @@ namespace EvreTix.WebSite.User
                 else
                 {
                     Response.Write("<script>alert('开始时间大于结束时间,请重新输入时间！');</script>");
+                    return;
                 }
             }
             else if (startDate.Text.Trim() != "" && endDate.Text.Trim() == "")
@@ -128,7 +129,7 @@ namespace EvreTix.WebSite.User
             Response.Write(HttpUtility.HtmlEncode(swhere));
 
             DataTable dt = bll.SelectOrder(swhere);
-            if (dt != null && dt.Rows.Count > 0)
+            if (dt != null)
             {
                 Bind(dt);
             }

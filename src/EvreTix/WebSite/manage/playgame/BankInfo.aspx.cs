@@ -23,9 +23,9 @@ public partial class manage_playgame_BankInfo : System.Web.UI.Page
             DataTable dt = bub.Select_Where(" UserID=" + DataConverter.CLng(Request.QueryString["id"].ToString()), " * ", "");
             if (dt.Rows.Count > 0)
             {
-                this.tdBank.InnerHtml = dt.Rows[0]["BankName"].ToString();
-                this.tdName.InnerHtml = dt.Rows[0]["BankUserName"].ToString();
-                this.tdNumber.InnerHtml = dt.Rows[0]["BankNumber"].ToString();
+                this.tdBank.InnerText = dt.Rows[0]["BankName"].ToString();
+                this.tdName.InnerText = dt.Rows[0]["BankUserName"].ToString();
+                this.tdNumber.InnerText = dt.Rows[0]["BankNumber"].ToString();
             }
 
             if (dt != null)

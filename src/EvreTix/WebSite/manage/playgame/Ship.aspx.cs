@@ -187,6 +187,7 @@ public partial class manage_playgame_Ship : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
             _M_GM_PayToGM.PT_ID = DataConverter.CLng(dt.Rows[0]["PT_ID"].ToString());
+            _M_GM_PayToGM.almoney = DataConverter.CDouble(dt.Rows[0]["almoney"].ToString());
             _M_GM_PayToGM.nonemoney = DataConverter.CDouble(dt.Rows[0]["nonemoney"].ToString()) + _M_GM_PayToGM.nonemoney;//未支付的钱
         }
         _M_GM_Balance.BalTime = DateTime.Now;
