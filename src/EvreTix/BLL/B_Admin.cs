@@ -22,7 +22,7 @@ namespace EvreTix.BLL
         /// <summary>
         /// 检查是否已登录，且此管理员没有在别处再次登录
         /// </summary>
-        public void CheckMulitLogin()
+        public void CheckMultiLogin()
         {
             CheckIsLogin();
             HttpContext context = HttpContext.Current;

@@ -9,7 +9,7 @@ namespace EvreTix.Common
         /// <summary>
         /// 访问规则：web.config中DeniedIP列出的地址（逗号分隔）返回403
         /// </summary>
-        public static void AccessRulo()
+        public static void AccessRule()
         {
             HttpContext context = HttpContext.Current;
             string denied = ConfigurationManager.AppSettings["DeniedIP"] ?? "";

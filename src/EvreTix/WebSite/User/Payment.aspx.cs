@@ -22,7 +22,7 @@ namespace EvreTix.WebSite.User
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            EvreTix.Common.function.AccessRulo();
+            EvreTix.Common.function.AccessRule();
             B_Admin ba = new B_Admin();
             ba.CheckIsLogin();
 

@@ -5,7 +5,7 @@ public partial class manage_Login : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        EvreTix.Common.function.AccessRulo();
+        EvreTix.Common.function.AccessRule();
     }
 
     protected void btnLogin_Click(object sender, EventArgs e)

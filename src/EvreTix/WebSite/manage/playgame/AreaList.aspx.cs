@@ -18,7 +18,7 @@ public partial class manage_playgame_AreaList : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        function.AccessRulo();
+        function.AccessRule();
         EvreTix.BLL.B_Admin badmin = new EvreTix.BLL.B_Admin();
         badmin.CheckIsLogin();//检查是否已登录
         // A missing gID gives 0, but a non-numeric gID throws here.

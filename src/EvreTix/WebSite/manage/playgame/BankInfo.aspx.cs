@@ -16,7 +16,7 @@ public partial class manage_playgame_BankInfo : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        EvreTix.Common.function.AccessRulo();
+        EvreTix.Common.function.AccessRule();
         ba.CheckIsLogin();
         if (Request.QueryString["id"] != null)
         {

@@ -11,7 +11,7 @@ public partial class manage_playgame_GameGuide : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        EvreTix.Common.function.AccessRulo();
+        EvreTix.Common.function.AccessRule();
         EvreTix.BLL.B_Admin ba = new EvreTix.BLL.B_Admin();
         ba.CheckIsLogin();
     }

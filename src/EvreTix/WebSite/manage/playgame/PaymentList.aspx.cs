@@ -18,9 +18,9 @@ public partial class manage_playgame_PaymentList : System.Web.UI.Page
     protected B_ModelField mll = new B_ModelField();
     protected void Page_Load(object sender, EventArgs e)
     {
-        EvreTix.Common.function.AccessRulo();
+        EvreTix.Common.function.AccessRule();
         B_Admin a = new B_Admin();
-        a.CheckMulitLogin();
+        a.CheckMultiLogin();
 
         if (!this.IsPostBack)
         {

@@ -25,7 +25,7 @@ public partial class manage_playgame_Ship : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        EvreTix.Common.function.AccessRulo();
+        EvreTix.Common.function.AccessRule();
         ba.CheckIsLogin();
 
         if (!this.IsPostBack)
