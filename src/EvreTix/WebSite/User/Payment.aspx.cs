@@ -142,36 +142,32 @@ namespace EvreTix.WebSite.User
 
         private void Bind(DataTable dd)
         {
-            int pages;
+            int CurrentPageNum;
             if (Request.Form["DropDownList1"] != null)
             {
-                pages = Convert.ToInt32(Request.Form["DropDownList1"]);
+                CurrentPageNum = Convert.ToInt32(Request.Form["DropDownList1"]);
             }
             else
             {
-                pages = Convert.ToInt32(Request.QueryString["CurrentPage"]);
+                CurrentPageNum = Convert.ToInt32(Request.QueryString["CurrentPage"]);
             }
-            int sybg = pages;
-            if (sybg <= 0)
+            if (CurrentPageNum <= 0)
             {
-                sybg = 1;
+                CurrentPageNum = 1;
             }
-            DataTable dt = dd;
 
             PagedDataSource pd = new PagedDataSource();
-            pd.DataSource = dt.DefaultView;
+            pd.DataSource = dd.DefaultView;
             pd.AllowPaging = true;
             pd.PageSize = 20;
-            pd.CurrentPageIndex = sybg - 1;
+            pd.CurrentPageIndex = CurrentPageNum - 1;
             gvCard.DataSource = pd;
             gvCard.DataBind();
-            Allnum.Text = dt.DefaultView.Count.ToString();
+            Allnum.Text = dd.DefaultView.Count.ToString();
             int SumCount = pd.PageCount;
-            int PageCount = pd.CurrentPageIndex;
-            int Pagedown = sybg - 1;
-            int Pageup = sybg + 1;
-            int pagenums = SumCount;
-            if (SumCount <= sybg)
+            int Pagedown = CurrentPageNum - 1;
+            int Pageup = CurrentPageNum + 1;
+            if (SumCount <= CurrentPageNum)
             {
                 Pageup = SumCount;
                 Downpage.Enabled = false;
@@ -192,8 +188,8 @@ namespace EvreTix.WebSite.User
             Toppage.Text = "<a href=?Currentpage=0>首页</a>";
             Nextpage.Text = "<a href=?Currentpage=" + Pagedown.ToString() + ">上一页</a>";
             Downpage.Text = "<a href=?Currentpage=" + Pageup.ToString() + ">下一页</a>";
-            Endpage.Text = "<a href=?Currentpage=" + pagenums.ToString() + ">尾页</a>";
-            Nowpage.Text = sybg.ToString();
+            Endpage.Text = "<a href=?Currentpage=" + SumCount.ToString() + ">尾页</a>";
+            Nowpage.Text = CurrentPageNum.ToString();
             PageSize.Text = SumCount.ToString();
             pagess.Text = pd.PageSize.ToString();
             if (!this.Page.IsPostBack)

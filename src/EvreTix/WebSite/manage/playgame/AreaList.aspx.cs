@@ -29,8 +29,7 @@ public partial class manage_playgame_AreaList : System.Web.UI.Page
             // shown.
             if (Request.QueryString["delete"] != null)
                 delGame_Area(Convert.ToInt32(Request.QueryString["delete"]));
-            DataTable tb = new DataTable();
-            tb = b_Game_Area.searchAreaBygID(gID);
+            DataTable tb = b_Game_Area.searchAreaBygID(gID);
             // Bind only runs when rows exist, so with no areas the page drop-down stays empty and
             // the Currentpage lookup below matches nothing.
             if (tb.Rows.Count > 0)
@@ -156,40 +155,35 @@ public partial class manage_playgame_AreaList : System.Web.UI.Page
     void Bind(DataTable dd)
     {
         int CurrentPageNum;//如果传值则为传值的当前页，否则为第一页
-        int temp;
         // A posted drop-down value takes precedence over the query string.
         if (Request.Form["DropDownList1"] != null)
         {
-            temp = Convert.ToInt32(Request.Form["DropDownList1"]);
+            CurrentPageNum = Convert.ToInt32(Request.Form["DropDownList1"]);
         }
         else
         {
-            temp = Convert.ToInt32(Request.QueryString["CurrentPage"]);
+            CurrentPageNum = Convert.ToInt32(Request.QueryString["CurrentPage"]);
         }
-        CurrentPageNum = temp;
         // The first-page link sends Currentpage=0, and 0, a missing value or a negative value all
         // become page 1.
         if (CurrentPageNum <= 0)
         {
             CurrentPageNum = 1;
         }
-        DataTable dts = dd;//获得传来的table
         PagedDataSource pdsCards = new PagedDataSource();
-        pdsCards.DataSource = dts.DefaultView;
+        pdsCards.DataSource = dd.DefaultView;
         pdsCards.AllowPaging = true;
         pdsCards.PageSize = 20;
         // The pager index is zero-based, so page 3 gives index 2, which is rows 41 to 60.
         pdsCards.CurrentPageIndex = CurrentPageNum - 1;//设置当前页
         gvCard.DataSource = pdsCards;
         gvCard.DataBind();
-        Allnum.Text = dts.DefaultView.Count.ToString();
+        Allnum.Text = dd.DefaultView.Count.ToString();
         int Maxpage;//最大页
-        int CurrentPage;//当前页
         int Per;//上一页
         int Next;//下一页
         int Last;//尾页
         Maxpage = pdsCards.PageCount;
-        CurrentPage = pdsCards.CurrentPageIndex;//判断当前页
         Per = CurrentPageNum - 1;//上一页
         Next = CurrentPageNum + 1;//下一页
         Last = Maxpage;//最后一页

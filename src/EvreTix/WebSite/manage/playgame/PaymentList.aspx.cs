@@ -31,22 +31,21 @@ public partial class manage_playgame_PaymentList : System.Web.UI.Page
             }
             
         }
-        int pages;
+        int CurrentPageNum;
         if (Request.Form["DropDownList1"] != null)
         {
-            pages = Convert.ToInt32(Request.Form["DropDownList1"]);
+            CurrentPageNum = Convert.ToInt32(Request.Form["DropDownList1"]);
         }
         else
         {
-            pages = Convert.ToInt32(Request.QueryString["CurrentPage"]);
+            CurrentPageNum = Convert.ToInt32(Request.QueryString["CurrentPage"]);
         }
-        int sybg = pages;
-        if (sybg <= 0)
+        if (CurrentPageNum <= 0)
         {
-            sybg = 1;
+            CurrentPageNum = 1;
         }
 
-        DataTable dt = new DataTable();
+        DataTable dt;
 
         if (Request.QueryString["uid"] != null)
         {
@@ -61,16 +60,14 @@ public partial class manage_playgame_PaymentList : System.Web.UI.Page
         pd.DataSource = dt.DefaultView;
         pd.AllowPaging = true;
         pd.PageSize = 10;
-        pd.CurrentPageIndex = sybg - 1;
+        pd.CurrentPageIndex = CurrentPageNum - 1;
         gvPaymen.DataSource = pd;
         gvPaymen.DataBind();
         Allnum.Text = dt.DefaultView.Count.ToString();
         int SumCount = pd.PageCount;
-        int PageCount = pd.CurrentPageIndex;
-        int Pagedown = sybg - 1;
-        int Pageup = sybg + 1;
-        int pagenums = SumCount;
-        if (SumCount <= sybg)
+        int Pagedown = CurrentPageNum - 1;
+        int Pageup = CurrentPageNum + 1;
+        if (SumCount <= CurrentPageNum)
         {
             Pageup = SumCount;
             Downpage.Enabled = false;
@@ -92,16 +89,16 @@ public partial class manage_playgame_PaymentList : System.Web.UI.Page
             Toppage.Text = "<a href=?Currentpage=0&uid=" + uidParam + ">首页</a>";
             Nextpage.Text = "<a href=?Currentpage=" + Pagedown.ToString() + "&uid=" + uidParam + ">上一页</a>";
             Downpage.Text = "<a href=?Currentpage=" + Pageup.ToString() + "&uid=" + uidParam + ">下一页</a>";
-            Endpage.Text = "<a href=?Currentpage=" + pagenums.ToString() + "&uid=" + uidParam + ">尾页</a>";
+            Endpage.Text = "<a href=?Currentpage=" + SumCount.ToString() + "&uid=" + uidParam + ">尾页</a>";
         }
         else
         {
             Toppage.Text = "<a href=?Currentpage=0>首页</a>";
             Nextpage.Text = "<a href=?Currentpage=" + Pagedown.ToString() + ">上一页</a>";
             Downpage.Text = "<a href=?Currentpage=" + Pageup.ToString() + ">下一页</a>";
-            Endpage.Text = "<a href=?Currentpage=" + pagenums.ToString() + ">尾页</a>";
+            Endpage.Text = "<a href=?Currentpage=" + SumCount.ToString() + ">尾页</a>";
         }
-        Nowpage.Text = sybg.ToString();
+        Nowpage.Text = CurrentPageNum.ToString();
         PageSize.Text = SumCount.ToString();
         pagess.Text = pd.PageSize.ToString();
         if (!this.Page.IsPostBack)
@@ -111,10 +108,10 @@ public partial class manage_playgame_PaymentList : System.Web.UI.Page
                 DropDownList1.Items.Add(i.ToString());
             }
         }
-        DropDownList1.SelectedIndex = (sybg - 1);
+        DropDownList1.SelectedIndex = (CurrentPageNum - 1);
 
         Object sumPaymoney = dt.Compute("Sum(Money)", "");
-        Label2.Text = string.IsNullOrEmpty(string.Format("{0:c}", sumPaymoney).ToString()) ? "0" : string.Format("{0:c}", sumPaymoney).ToString();
+        Label2.Text = string.IsNullOrEmpty(string.Format("{0:c}", sumPaymoney)) ? "0" : string.Format("{0:c}", sumPaymoney);
     }
 
     protected string GetGM(string userid)
