@@ -174,7 +174,7 @@ public partial class manage_playgame_Ship : System.Web.UI.Page
         M_GM_Balance _M_GM_Balance = new M_GM_Balance();
 
         _M_GM_PayToGM.payTime = DateTime.Now; _M_GM_PayToGM.userID = DataConverter.CLng(id); _M_GM_PayToGM.userName = GetName(DataConverter.CLng(id));
-        DataTable cd = bgp.Select_Where(" Status=1" + " and " + "IsHidden<>1" + " and " + "DATEDIFF(dd,PayTime,getdate())>1" + " and " + "GMID=" + _M_GM_PayToGM.userID, "  sum(Money) AS Money,Count(paymentNum) as PaymentNum ", "");
+        DataTable cd = bgp.Select_Where(" Status=1 and IsHidden<>1 and DATEDIFF(dd,PayTime,getdate())>1 and GMID=" + _M_GM_PayToGM.userID, "  sum(Money) AS Money,Count(paymentNum) as PaymentNum ", "");
         if (cd.Rows.Count > 0)
         {
             _M_GM_PayToGM.nonemoney = DataConverter.CDouble(cd.Rows[0]["Money"].ToString());//(使用money字段变量，而非nonemoney)
@@ -190,7 +190,7 @@ public partial class manage_playgame_Ship : System.Web.UI.Page
         _M_GM_Balance.BalTime = DateTime.Now;
         _M_GM_Balance.userID = _M_GM_PayToGM.userID;
         _M_GM_Balance.userName = _M_GM_PayToGM.userName;
-        _M_GM_Balance.BalRemark = "这次结算金额为：" + _M_GM_Balance.BalMoney + "已支付金额:" + _M_GM_PayToGM.almoney + "未支付金额:" + _M_GM_PayToGM.nonemoney + "已结算金额:" + (DataConverter.CDouble(_M_GM_PayToGM.almoney) + DataConverter.CDouble(_M_GM_PayToGM.nonemoney));
+        _M_GM_Balance.BalRemark = "这次结算金额为：" + _M_GM_Balance.BalMoney + "已支付金额:" + _M_GM_PayToGM.almoney + "未支付金额:" + _M_GM_PayToGM.nonemoney + "已结算金额:" + (_M_GM_PayToGM.almoney + _M_GM_PayToGM.nonemoney);
         //更新佣金表，累加payment表中相关的钱
 
         bgptg.InsertUpdate(_M_GM_PayToGM);
@@ -204,7 +204,7 @@ public partial class manage_playgame_Ship : System.Web.UI.Page
 
 
 
-        DataTable dt_pay = bgp.Select_Where(" Status=1" + " " + " and " + "IsHidden<>1" + " " + " and " + "DATEDIFF(dd,PayTime,getdate())>1" + " and " + "GMID=" + _M_GM_PayToGM.userID, " * ", "");
+        DataTable dt_pay = bgp.Select_Where(" Status=1 and IsHidden<>1 and DATEDIFF(dd,PayTime,getdate())>1 and GMID=" + _M_GM_PayToGM.userID, " * ", "");
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < dt_pay.Rows.Count; i++)
         {
